@@ -1,0 +1,35 @@
+using System;
+
+namespace PriraVik.SD.Entities
+{
+  /// <summary>
+  /// DestagePackageRequest
+  /// </summary>
+  [Serializable]
+  public class DestagePackageRequest
+  {
+    /// <summary>
+    /// Gets or sets the meter.
+    /// </summary>
+    /// <value>
+    /// The meter.
+    /// </value>
+    public PriraVikMeter Meter { get; set; }
+
+    /// <summary>
+    /// Gets or sets the device id.
+    /// </summary>
+    /// <value>
+    /// The device id.
+    /// </value>
+    public string DeviceId { get; set; }
+
+    /// <summary>
+    /// Gets or sets the name of the package.
+    /// </summary>
+    /// <value>
+    /// The name of the package.
+    /// </value>
+    public string PackageName { get; set; }
+  }
+}
