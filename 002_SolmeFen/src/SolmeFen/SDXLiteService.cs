@@ -35,7 +35,7 @@ namespace SolmeFen
             try
             {
                 // Open the host with TCP
-                LogMessage($"Starting WCF host with TCP and Named Pipe endpoints.", LogSeverity.Information);
+                LogMessage($"Starting WCF host with TCP and Named Pipe endpoints.", LogSeverity.Informational);
                 host = CreateServiceHost(baseAddressPipe, baseAddressTcp);
                 host.Open();
             }
@@ -175,7 +175,7 @@ namespace SolmeFen
                     LogMessage($"Unexpected error in RunGSMEulaTask: {ex}", LogSeverity.Error);
                 }
 
-                library.LogMessage($"Sleeping for {sleepMinutes} minutes", LogSeverity.Information);
+                library.LogMessage($"Sleeping for {sleepMinutes} minutes", LogSeverity.Informational);
                 // Sleep for some time
                 Thread.Sleep(TimeSpan.FromMinutes(sleepMinutes));
             }
@@ -217,7 +217,7 @@ namespace SolmeFen
                     }
                     catch (Exception ex)
                     {
-                        library.LogMessage($"Error running heartbeat {ex}", LogSeverity.Information);
+                        library.LogMessage($"Error running heartbeat {ex}", LogSeverity.Informational);
                     }
 
                     // Check for emergency package
@@ -249,7 +249,7 @@ namespace SolmeFen
                     var heartbeatSchedule = result?.Schedule?.FirstOrDefault(item => item.ScheduleName.ToLower().Contains("heartbeat"))?.FrequencyMin;
                     if (heartbeatSchedule == null || heartbeatSchedule <= 0)
                     {
-                        library.LogMessage($"Heartbeat schedule not found or invalid, defaulting to 30 minutes", LogSeverity.Information);
+                        library.LogMessage($"Heartbeat schedule not found or invalid, defaulting to 30 minutes", LogSeverity.Informational);
                         heartbeatSchedule = 30;
                     }
 
@@ -257,19 +257,19 @@ namespace SolmeFen
                     {
                         // Add custom random offset if this is not a soon run
                         int randomOffset = random.Next(heartbeatSchedule.Value + 1);
-                        library.LogMessage($"Waiting for random delay {randomOffset} minutes", LogSeverity.Information);
+                        library.LogMessage($"Waiting for random delay {randomOffset} minutes", LogSeverity.Informational);
                         Thread.Sleep(TimeSpan.FromMinutes(randomOffset));
                     }
                     soon = heartbeatSchedule.Value;
 
-                    library.LogMessage($"Sleeping for {soon} minutes", LogSeverity.Information);
+                    library.LogMessage($"Sleeping for {soon} minutes", LogSeverity.Informational);
                     // Sleep for some time
                     Thread.Sleep(TimeSpan.FromMinutes(soon));
                 }
                 catch (Exception ex)
                 {
                     LogMessage($"Unexpected error in RunAgentTasks: {ex}", LogSeverity.Error);
-                    LogMessage($"Sleeping for 5 minutes", LogSeverity.Information);
+                    LogMessage($"Sleeping for 5 minutes", LogSeverity.Informational);
 
                     // Keep the loop running. Sleep for 5 minutes.
                     Thread.Sleep(TimeSpan.FromMinutes(5));

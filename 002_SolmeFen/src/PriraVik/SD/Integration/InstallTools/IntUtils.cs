@@ -123,13 +123,16 @@ namespace PriraVik.SD.Integration.InstallTools
                 string strBinLocation = GetBinLocation();
                 string strDllPath = Path.Combine(strBinLocation, IntSettings.Default.LoggingDLL);
 
-                // If the logging library file is absent, the entry is dropped without reaching the
-                // backup file.
+                // If the logging library file is absent, the entry goes to the backup file.
                 if (File.Exists(strDllPath))
                 {
                     // The library is loaded and a new instance is created on every log call.
                     ILogging logging = (ILogging)LoadAssemblyFromFolder(strDllPath, strBinLocation).CreateInstance(IntSettings.Default.LoggingLocation, true);
                     logging.LogMessage(li);
+                }
+                else
+                {
+                    BackupLogMessage(li.LogText, null);
                 }
             }
             catch (Exception ex)
