@@ -50,7 +50,7 @@ public class SdxServer
                 {
                     Handle(listener.GetContext());
                 }
-                catch (HttpListenerException)
+                catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException)
                 {
                 }
             }

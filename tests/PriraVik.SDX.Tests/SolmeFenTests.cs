@@ -34,7 +34,7 @@ public class SolmeFenTests
     public void LogMessage_FallsBackToTheTempFile()
     {
         string backup = Path.Combine(Path.GetTempPath(), "SDXLiteNoLoggingInstalled.txt");
-        long start = File.Exists(backup) ? new FileInfo(backup).Length : 0;
+        int start = TestSupport.ReadLog(backup).Length;
         var library = new IntegrationLib();
 
         // An install folder without the logging library: the entry alone, with no exception.
@@ -42,7 +42,7 @@ public class SolmeFenTests
         Directory.CreateDirectory(Path.Combine(installDir, "bin"));
         TestSupport.PointRegistryAt(installDir);
         library.LogMessage("no logging library", LogSeverity.Informational);
-        var lines = File.ReadAllText(backup).Substring((int)start).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        var lines = TestSupport.ReadLog(backup).Substring(start).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
         Assert.Single(lines);
         Assert.EndsWith("] no logging library", lines[0]);
 
@@ -52,7 +52,7 @@ public class SolmeFenTests
             key.DeleteValue(IntSettings.Default.InstallRegValue);
         }
         library.LogMessage("no install key", LogSeverity.Informational);
-        string added = File.ReadAllText(backup).Substring((int)start);
+        string added = TestSupport.ReadLog(backup).Substring(start);
         Assert.Contains("Exception", added);
         Assert.EndsWith("] no install key" + Environment.NewLine, added);
     }

@@ -56,7 +56,22 @@ static class TestSupport
 
     public static string ReadAppLog()
     {
-        return File.Exists(AppLog) ? File.ReadAllText(AppLog) : string.Empty;
+        return ReadLog(AppLog);
+    }
+
+    /// <summary>
+    /// Reads a log that the program may be writing: File.ReadAllText would make its writes fail.
+    /// </summary>
+    public static string ReadLog(string path)
+    {
+        if (!File.Exists(path))
+        {
+            return string.Empty;
+        }
+        using (var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+        {
+            return reader.ReadToEnd();
+        }
     }
 
     public static void WaitFor(Func<bool> condition)

@@ -23,18 +23,20 @@ public class UpdaterTests
             // Under Mono the Program Files (x86) folder is "", so the exe path is relative.
             string expected = Path.Combine("SDX Lite", "SolmeFen.exe");
             Registry.LocalMachine.CreateSubKey(ServicesKey + "FSWDService").SetValue("ImagePath", @"""C:\Old\SolmeFen.exe""");
-            long start = File.Exists(log) ? new FileInfo(log).Length : 0;
+            int start = TestSupport.ReadLog(log).Length;
             TestSupport.Start(new SDXUpdaterService());
-            TestSupport.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Substring((int)start).Contains($"Attempting to change service path for FSWDService to {expected}"));
-            Assert.Contains(@"Current service path for FSWDService is C:\Old\SolmeFen.exe", File.ReadAllText(log).Substring((int)start));
+            // The pass's last line for FSWDService follows the attempt, which ends at ServiceController under Mono.
+            TestSupport.WaitFor(() => TestSupport.ReadLog(log).Substring(start).Contains($"Service path changed successfully for FSWDService to {expected}"));
+            Assert.Contains(@"Current service path for FSWDService is C:\Old\SolmeFen.exe", TestSupport.ReadLog(log).Substring(start));
+            Assert.Contains($"Attempting to change service path for FSWDService to {expected}", TestSupport.ReadLog(log).Substring(start));
 
             // FSWDService, checked first, now has no key; FSWD Service has one.
             Registry.LocalMachine.DeleteSubKeyTree(ServicesKey + "FSWDService");
             Registry.LocalMachine.CreateSubKey(ServicesKey + "FSWD Service").SetValue("ImagePath", "/opt/other.exe");
-            start = new FileInfo(log).Length;
+            start = TestSupport.ReadLog(log).Length;
             TestSupport.Start(new SDXUpdaterService());
-            TestSupport.WaitFor(() => File.ReadAllText(log).Substring((int)start).Contains("Attempting to change service path for FSWD Service"));
-            Assert.DoesNotContain("FSWDService", File.ReadAllText(log).Substring((int)start));
+            TestSupport.WaitFor(() => TestSupport.ReadLog(log).Substring(start).Contains("Attempting to change service path for FSWD Service"));
+            Assert.DoesNotContain("FSWDService", TestSupport.ReadLog(log).Substring(start));
         }
         finally
         {
