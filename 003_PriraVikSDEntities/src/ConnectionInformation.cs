@@ -51,11 +51,9 @@ namespace PriraVik.SD.Entities
 			get { return sProxyAddress; }
 			set
 			{
-				// Every colon is removed before storing, so "a:b:c" is kept as "ab c" without the
-				// space, that is "abc". A null value throws NullReferenceException here, and that
-				// includes a null arriving through DataContract deserialization, which goes
-				// through this setter.
-				var validIp = value.Replace(":", string.Empty);
+				// Every colon is removed before storing, so "a:b:c" is kept as "abc". A null value,
+				// such as one saved without a proxy, is kept as null.
+				var validIp = value?.Replace(":", string.Empty);
 				sProxyAddress = validIp;
 			}
 		}

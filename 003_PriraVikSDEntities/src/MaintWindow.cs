@@ -11,8 +11,9 @@ namespace PriraVik.SD.Entities
 	{
 		/// <summary>
 		/// Backing field for Recurrence, kept so that the setter can change the day flags before
-		/// storing the value.
+		/// storing the value. It is the serialized member, so a stored window keeps its saved days.
 		/// </summary>
+		[DataMember(Name = "Recurrence")]
 		RecurrenceType localRecurrence;
 
 		/// <summary>
@@ -54,7 +55,6 @@ namespace PriraVik.SD.Entities
 		/// <value>
 		/// The recurrence.
 		/// </value>
-		[DataMember]
 		public RecurrenceType Recurrence
 		{
 			get
@@ -76,10 +76,6 @@ namespace PriraVik.SD.Entities
 					this.Sunday = true;
 				}
 
-				// DataContractSerializer sets members in alphabetical order by default, so Friday
-				// and Monday are read before Recurrence and the other days after it. A stored
-				// Daily window therefore ends with Friday and Monday true, whatever was saved for
-				// them.
 				this.localRecurrence = value;
 			}
 		}

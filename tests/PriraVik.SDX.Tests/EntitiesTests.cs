@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization;
 using System.Threading;
 using PriraVik.SD.Entities;
 using Xunit;
@@ -26,6 +28,28 @@ public class EntitiesTests
     public void ConnectionInformation_ProxyAddressDropsColons()
     {
         Assert.Equal("fe801", new ConnectionInformation { ProxyAddress = "fe80::1" }.ProxyAddress);
+    }
+
+    [Fact]
+    public void DataContractRoundTrip_KeepsSavedDaysAndAMissingProxy()
+    {
+        var window = RoundTrip(new MaintWindow { Tuesday = true });
+        Assert.Equal(RecurrenceType.Daily, window.Recurrence);
+        Assert.Equal(new[] { false, true, false, false, false, false, false },
+            new[] { window.Monday, window.Tuesday, window.Wednesday, window.Thursday, window.Friday, window.Saturday, window.Sunday });
+
+        Assert.Null(RoundTrip(new ConnectionInformation()).ProxyAddress);
+    }
+
+    private static T RoundTrip<T>(T value)
+    {
+        var serializer = new DataContractSerializer(typeof(T));
+        using (var stream = new MemoryStream())
+        {
+            serializer.WriteObject(stream, value);
+            stream.Position = 0;
+            return (T)serializer.ReadObject(stream);
+        }
     }
 
     [Fact]

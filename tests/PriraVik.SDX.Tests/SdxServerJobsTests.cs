@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using PriraVik.SD.Integration;
 using SolmeFen;
 using Xunit;
@@ -49,6 +50,9 @@ public class SdxServerJobsTests
             var activation = server.Activations.Single();
             Assert.Equal(new[] { "Delta1", "SDXLite", "2400", "123456" }, new[] { activation.PackageName, activation.ActivationSource, activation.Version.Version, activation.Meter.MeterNumber });
             Assert.Equal("EULA text", File.ReadAllText(Path.Combine(TestSupport.DataDir, "EULA", "eula.txt")));
+
+            // Let both tasks reach their sleeps, so that they write nothing while the next test sets up.
+            TestSupport.WaitFor(() => Regex.Matches(TestSupport.ReadAppLog(), @"Sleeping for \d+ minutes|Waiting for random delay [1-9]").Count >= 2);
         }
         finally
         {

@@ -35,7 +35,7 @@ public class UpdaterTests
             Registry.LocalMachine.CreateSubKey(ServicesKey + "FSWD Service").SetValue("ImagePath", "/opt/other.exe");
             start = TestSupport.ReadLog(log).Length;
             TestSupport.Start(new SDXUpdaterService());
-            TestSupport.WaitFor(() => TestSupport.ReadLog(log).Substring(start).Contains("Attempting to change service path for FSWD Service"));
+            TestSupport.WaitFor(() => TestSupport.ReadLog(log).Substring(start).Contains($"Service path changed successfully for FSWD Service to {expected}"));
             Assert.DoesNotContain("FSWDService", TestSupport.ReadLog(log).Substring(start));
         }
         finally

@@ -27,7 +27,7 @@ namespace SolmeFen
                         break;
                     case "console":
                     case "c":
-                        ServiceBase.Run(servicesToRun);
+                        ((SDXLiteService)servicesToRun[0]).RunConsole(args);
                         break;
                 }
             }

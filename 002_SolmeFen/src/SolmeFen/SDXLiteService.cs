@@ -117,7 +117,7 @@ namespace SolmeFen
                 // Shared binding configuration
                 var tcpTimeout = new TimeSpan(23, 0, 0);
                 // Create the network TCP binding
-                NetTcpBinding bindingTcp = new NetTcpBinding(SecurityMode.None)
+                NetTcpBinding bindingTcp = new NetTcpBinding(SecurityMode.Transport)
                 {
                     MaxBufferPoolSize = Int64.MaxValue,
                     MaxReceivedMessageSize = Int32.MaxValue,
@@ -277,11 +277,31 @@ namespace SolmeFen
             }
         }
 
+        /// <summary>
+        /// Runs the service from a command line until Enter is pressed
+        /// </summary>
+        /// <param name="args"></param>
+        internal void RunConsole(string[] args)
+        {
+            OnStart(args);
+            Console.WriteLine("Press Enter to stop.");
+            Console.ReadLine();
+            OnStop();
+        }
+
         protected override void OnStop()
         {
             if (host != null)
             {
-                host.Close();
+                // A host that failed to open is faulted, and Close would throw
+                if (host.State == CommunicationState.Faulted)
+                {
+                    host.Abort();
+                }
+                else
+                {
+                    host.Close();
+                }
                 host = null;
             }
         }
