@@ -51,11 +51,9 @@ namespace PriraVik.SDX.Updater
                     // Both service names are repaired against the same exe path.
                     if (File.Exists(exePath) && !sdxAvailable)
                     {
-                        string serviceNameFSWDService = "FSWDService";
-                        CheckServicePath(serviceNameFSWDService, exePath);
+                        CheckServicePath("FSWDService", exePath);
 
-                        string serviceNameFSWDDService = "FSWD Service";
-                        CheckServicePath(serviceNameFSWDDService, exePath);
+                        CheckServicePath("FSWD Service", exePath);
                     }
                 }
                 catch (Exception ex)
@@ -430,9 +428,9 @@ namespace PriraVik.SDX.Updater
                 {
                     if (key != null)
                     {
-                        // A missing Start value is read as 2 (Automatic). The value is stored as a
+                        // A missing Start value is read as Automatic. The value is stored as a
                         // DWORD, so the boxed int unboxes straight to the enum.
-                        startMode = (ServiceStartMode)key.GetValue("Start", 2); // 2 = Automatic
+                        startMode = (ServiceStartMode)key.GetValue("Start", (int)ServiceStartMode.Automatic);
                     }
                 }
             }
