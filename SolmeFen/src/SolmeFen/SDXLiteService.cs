@@ -228,8 +228,7 @@ namespace SolmeFen
                             library.DownloadAndExecutePackages("EMGY", false, false);
                         }
                     }
-                    catch
-                    (Exception ex)
+                    catch (Exception ex)
                     {
                         library.LogMessage($"Error in executing emergency packages {ex}", LogSeverity.Error);
                     }
@@ -239,8 +238,7 @@ namespace SolmeFen
                     {
                         library.DownloadAndExecutePackages("A", true, true);
                     }
-                    catch
-                    (Exception ex)
+                    catch (Exception ex)
                     {
                         library.LogMessage($"Error in executing FXRS delta packages {ex}", LogSeverity.Error);
                     }

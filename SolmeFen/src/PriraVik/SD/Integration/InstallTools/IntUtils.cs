@@ -148,7 +148,7 @@ namespace PriraVik.SD.Integration.InstallTools
             LogMessage(new LogItem() { LogText = logmessage, Severity = severity });
         }
 
-        static public void PublishPercentage(int li)
+        static public void PublishPercentage(int percentage)
         {
             try
             {
@@ -160,7 +160,7 @@ namespace PriraVik.SD.Integration.InstallTools
                     IPublishing publishing = (IPublishing)LoadAssemblyFromFolder(strDllPath, strBinLocation).CreateInstance(IntSettings.Default.PublishingLocation, true);
                     // Progress is best effort: every failure, including a missing library, is
                     // ignored.
-                    publishing.PublishPercentage(li);
+                    publishing.PublishPercentage(percentage);
                 }
             }
             catch
