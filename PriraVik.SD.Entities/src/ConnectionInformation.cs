@@ -53,8 +53,7 @@ namespace PriraVik.SD.Entities
 			{
 				// Every colon is removed before storing, so "a:b:c" is kept as "abc". A null value,
 				// such as one saved without a proxy, is kept as null.
-				var validIp = value?.Replace(":", string.Empty);
-				sProxyAddress = validIp;
+				sProxyAddress = value?.Replace(":", string.Empty);
 			}
 		}
 
